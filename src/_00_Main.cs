@@ -1,0 +1,6 @@
+public class _00_Main
+{
+    public static void Main(string[] args)
+    {
+    }
+}
