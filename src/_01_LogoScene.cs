@@ -15,6 +15,7 @@ public class _01_LogoScene : MonoBehaviour {
 
     void Start()
     {
+        StartCoroutine(LoadMainMenuScene());
     }
 
     void Update()

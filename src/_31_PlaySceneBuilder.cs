@@ -1,0 +1,6 @@
+public class _31_PlaySceneBuilder
+{
+    public static void BuildPlayScene()
+    {
+    }
+}
