@@ -817,7 +817,7 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
                 tauntTrappedImage.SetActive(true);
             }
 
-            if (col.tag == "AimCube" && _04_GameController.instance.aimFightCard != this.gameObject)
+            if (col.tag == "AimCube" && _04_GameController.instance.isAimming && _04_GameController.instance.aimFightCard != this.gameObject)
             {//指定攻击类型单位的游戏状态(正式);
                 if (this.tag == "FightCardHero1" || this.tag == "FightCardHero2")
                 {

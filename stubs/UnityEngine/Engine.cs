@@ -240,7 +240,9 @@ namespace UnityEngine
 
         public static void LogException(Exception e)
         {
-            string text = "Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace;
+            string trace = e.StackTrace ?? "";
+            int cut = trace.IndexOf("\n   at InvokeStub_");
+            string text = "Exception: " + e.GetType().Name + ": " + e.Message + "\n" + (cut > 0 ? trace.Substring(0, cut) : trace);
             loggedExceptions.Add(text);
             log(text);
         }
