@@ -73,12 +73,12 @@ public class _02_Hero2Crystal : MonoBehaviour, IPointerEnterHandler, IPointerExi
     }
 
     /// <summary>
-    /// roundIndex is 1 on hero2's first turn, so the roundIndex &gt;= 2 check skips growth that
+    /// roundIndex is 2 on hero2's first turn, so the roundIndex &gt;= 3 check skips growth that
     /// turn and hero2 starts at the same 2/2 as hero1.
     /// </summary>
     public void OnNewRound(string currentHeroName)
     {
-        if (currentHeroName == "hero2" && _04_GameController.instance.roundIndex >= 2)
+        if (currentHeroName == "hero2" && _04_GameController.instance.roundIndex >= 3)
         {
             UpdateCrystal();
         }

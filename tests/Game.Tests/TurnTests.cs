@@ -1,0 +1,110 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 5, 6, 15, 16, 17 and the settings window's way back to the main menu.</summary>
+public class TurnTests : PlayTest
+{
+    static string Sprite(string path) { return Player.Find(path).GetComponent<Image>().sprite.name; }
+
+    [Fact]
+    public void OpeningHandsPreviewRedrawAndDeal()
+    {
+        Load("03-PlaySceneNew");
+        Do("wait 0.5");
+        Assert.Equal("36/40", TextAt("Hero1DeckCount/Count"));
+        Assert.Equal("36/40", TextAt("Hero2DeckCount/Count"));
+        string first = Sprite("StartingHands/Hero1Slot[0]/CardImage");
+        Assert.Equal(first.Substring(5, 2).TrimStart('0'), TextAt("StartingHands/Hero1Slot[0]/Crystal"));
+
+        Do("enter StartingHands/Hero1Slot[0]");
+        Assert.Contains("ShowCard <" + first + ">", Do("show ShowCard"));
+        Do("exit StartingHands/Hero1Slot[0]");
+        Assert.Equal("", Do("show ShowCard"));
+
+        string kept = Sprite("StartingHands/Hero1Slot[0]/CardImage");
+        Do("click StartingHands/Hero1Slot[1]", "click StartingHands/ConfirmButton", "wait 0.5");
+        Assert.False(Find("StartingHands/Hero1Slot[1]/CardImage").activeSelf);
+        Do("wait 1");
+        Assert.True(Find("StartingHands/Hero1Slot[1]/CardImage").activeSelf);
+        Assert.Equal("36/40", TextAt("Hero1DeckCount/Count"));
+
+        Do("wait 5.2");
+        Assert.Equal("YourTurn", Sprite("TurnShow"));
+        Assert.Equal(kept, Sprite("MyCard/Card(Clone)[0]"));
+        Assert.Equal(4, _06_MyCard.instance.cardList.Count);
+        Assert.All(_07_EnemyCard.instance.cardList, c => Assert.Equal("CardBack", c.GetComponent<Image>().sprite.name));
+        Do("wait 2");
+        Assert.Equal(5, _06_MyCard.instance.cardList.Count);
+        Assert.Equal("35/40", TextAt("Hero1DeckCount/Count"));
+        Assert.False(Find("StartingHands").activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void EndTurnSwitchesSideShowsBannerAndDraws()
+    {
+        StartGame(new[] { Card(2), Card(4), Card(8), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        Assert.Equal("3", TextAt("MyCard/CrystalSlot[2]/Text"));
+
+        Do("click EndTurnButton");
+        Assert.Equal("敵人回合", TextAt("EndTurnButton/Text"));
+        Assert.False(Find("EndTurnButton").GetComponent<Button>().interactable);
+        Assert.Equal("hero2", _04_GameController.instance.currentHeroName);
+        Assert.Equal("EnemyTurn", Sprite("TurnShow"));
+        Do("click EndTurnButton");
+        Assert.Equal("hero2", _04_GameController.instance.currentHeroName);
+        Do("wait 2.2");
+        Assert.Equal(5, _07_EnemyCard.instance.cardList.Count);
+        Assert.All(_06_MyCard.instance.cardList, c => Assert.Equal("CardBack", c.GetComponent<Image>().sprite.name));
+        Assert.Equal(Card(8), Sprite("EnemyCard/Card(Clone)[2]"));
+        Assert.Equal("", TextAt("MyCard/CrystalSlot[0]/Text"));
+        Assert.Equal("3", TextAt("EnemyCard/CrystalSlot[2]/Text"));
+        Assert.Equal("2/2", TextAt("Hero2Crystal"));
+        Do("wait 1");
+        Assert.True(Find("EndTurnButton").GetComponent<Button>().interactable);
+
+        Do("click EndTurnButton", "wait 3.5");
+        Assert.Equal("結束回合", TextAt("EndTurnButton/Text"));
+        Assert.Equal("hero1", _04_GameController.instance.currentHeroName);
+        Assert.Equal("3/3", TextAt("Hero1Crystal"));
+        Assert.Equal(Card(2), Sprite("MyCard/Card(Clone)[0]"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void CrystalsGrowToTenAndRefillOnEachSidesTurn()
+    {
+        StartGame(new[] { Card(2), Card(4), Card(8), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        Do("drag MyCard/Card(Clone)[0] " + Cell(28));
+        Assert.Equal("0/2", TextAt("Hero1Crystal"));
+        EndTurn();
+        Assert.Equal("2/2", TextAt("Hero2Crystal"));
+        EndTurn();
+        Assert.Equal("3/3", TextAt("Hero1Crystal"));
+        _02_Hero2Crystal.instance.totalCrystal = 10;
+        EndTurn();
+        Assert.Equal("10/10", TextAt("Hero2Crystal"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void NoDrawPastSixCardsOrFromAnEmptyDeck()
+    {
+        StartGame(new[] { Card(2), Card(4), Card(8), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        EndTurn();
+        EndTurn();
+        Assert.Equal(6, _06_MyCard.instance.cardList.Count);
+        EndTurn();
+        _05_CardGenerator.instance.myCardList.Clear();
+        EndTurn();
+        Assert.Equal(6, _06_MyCard.instance.cardList.Count);
+        Do("drag MyCard/Card(Clone)[0] " + Cell(28));
+        EndTurn();
+        EndTurn();
+        Assert.Equal(5, _06_MyCard.instance.cardList.Count);
+        Assert.Equal("0/40", TextAt("Hero1DeckCount/Count"));
+        NoExceptions();
+    }
+}
