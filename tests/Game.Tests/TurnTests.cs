@@ -107,4 +107,69 @@ public class TurnTests : PlayTest
         Assert.Equal("0/40", TextAt("Hero1DeckCount/Count"));
         NoExceptions();
     }
+
+    [Fact]
+    public void DeckSwapByDragOrClickOnceATurn()
+    {
+        StartGame(new[] { Card(2), Card(4), Card(8), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) }, Card(6), Card(7));
+        Assert.Equal("35/40", TextAt("Hero1DeckCount/Count"));
+        Do("drag MyCard/Card(Clone)[0] Hero1DeckCount", "wait 1");
+        Assert.Equal("35/40", TextAt("Hero1DeckCount/Count"));
+        Assert.Contains(Card(2), _05_CardGenerator.instance.myCardList);
+        Assert.Equal(new[] { Card(4), Card(8), Card(5), Card(6), Card(6) }, _06_MyCard.instance.cardList.Select(c => c.GetComponent<_08_Card>().cardName));
+        Assert.Equal(Color.gray, Find("Hero1DeckCount/ReplaceText").GetComponent<Text>().color);
+
+        Do("drag MyCard/Card(Clone)[0] Hero1DeckCount", "wait 1");
+        Assert.Equal(5, _06_MyCard.instance.cardList.Count);
+        Assert.Equal(Card(4), _06_MyCard.instance.cardList[0].GetComponent<_08_Card>().cardName);
+
+        EndTurn();
+        Do("click EnemyCard/Card(Clone)[1]", "click Hero2DeckCount", "wait 1");
+        Assert.Equal(new[] { Card(2), Card(8), Card(5), Card(7), Card(7) }, _07_EnemyCard.instance.cardList.Select(c => c.GetComponent<_08_Card>().cardName));
+        Assert.Equal("35/40", TextAt("Hero2DeckCount/Count"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void NotesShowOnHoverAndHideOnLeave()
+    {
+        StartGame(new[] { Card(2), Card(4), Card(8), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        Do("enter Hero1Crystal");
+        Assert.Contains("GameNote/Title \"水晶\"", Do("show GameNote"));
+        Do("exit Hero1Crystal");
+        Assert.Equal("", Do("show GameNote"));
+        Do("enter Hero2DeckCount");
+        Assert.Contains("GameNote/Title \"牌庫\"", Do("show GameNote"));
+        Do("exit Hero2DeckCount");
+        Assert.Equal("", Do("show GameNote"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void SettingsOpenCloseNotWhileSummoningAndReturnToGame()
+    {
+        StartGame(new[] { Card(2), Card(4), Card(8), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        Do("click SettingButton");
+        Assert.Contains("SettingWindow <SettingWindow> {Show}", Do("show SettingWindow"));
+        Do("click SettingButton");
+        Assert.Equal("", Do("show SettingWindow"));
+        Do("click MyCard/Card(Clone)[0]", "click SettingButton");
+        Assert.Equal("", Do("show SettingWindow"));
+        Do("click MyCard/Card(Clone)[0]/AttackerImage", "click SettingButton");
+        Assert.Contains("{Show}", Do("show SettingWindow"));
+        Do("click SettingWindow/ReturnGameButton");
+        Assert.Equal("", Do("show SettingWindow"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ReturnToMainMenuGoesThroughPreLoad()
+    {
+        StartGame(new[] { Card(2), Card(4), Card(8), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        Do("click SettingButton", "click SettingWindow/ReturnMainMenuButton");
+        Assert.Equal("02-MainMenu", PlayerPrefs.GetString("LoadScene"));
+        Do("wait 0.1");
+        Assert.Equal("02-MainMenu", Engine.loadedScene);
+        NoExceptions();
+    }
 }
