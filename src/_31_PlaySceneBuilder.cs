@@ -24,7 +24,7 @@ public class _31_PlaySceneBuilder
 
     public const int hero1FightCube = 27;
     public const int hero2FightCube = 35;
-    public static readonly int[] crystalItemFightCubes = { 13, 31, 49 };
+    public static readonly int[] crystalItemFightCubes = { 22, 40 };
 
     #endregion
 

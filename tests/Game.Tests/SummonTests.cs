@@ -106,17 +106,18 @@ public class SummonTests : PlayTest
     [Fact]
     public void CrystalItemGivesOneOutpost()
     {
-        StartGame(new[] { Card(2), Card(8), Card(4), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        StartGame(new[] { Card(2), Card(8), Card(11), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        _01_Hero1Crystal.instance.usableCrystal = 10;
         Do("drag MyCard/Card(Clone)[0] " + Cell(28), "wait 0.3", "click " + Cell(29), "wait 0.2", "click " + Cell(30), "wait 0.2");
-        EndTurn();
-        EndTurn();
         Do("drag MyCard/Card(Clone)[0] " + Cell(31), "wait 0.5");
-        Assert.Equal(Card(8), CardOn(31).cardName);
-        Assert.True(_04_GameController.instance.isSummonFightCard_Boarding);
-        Do("click " + Cell(32), "wait 1");
-        Assert.NotNull(_15_FightCubeController.instance.fightCubes[32].GetComponent<_11_FightCube>().fightCube_Board);
         Assert.False(_04_GameController.instance.isSummonFightCard_Boarding);
-        Assert.Equal(2, Find("CrystalItems").transform.childCount);
+        Do("drag MyCard/Card(Clone)[0] " + Cell(22), "wait 0.5");
+        Assert.Equal(Card(11), CardOn(22).cardName);
+        Assert.True(_04_GameController.instance.isSummonFightCard_Boarding);
+        Do("click " + Cell(13), "wait 1");
+        Assert.NotNull(_15_FightCubeController.instance.fightCubes[13].GetComponent<_11_FightCube>().fightCube_Board);
+        Assert.False(_04_GameController.instance.isSummonFightCard_Boarding);
+        Assert.Equal(1, Find("CrystalItems").transform.childCount);
         NoExceptions();
     }
 }

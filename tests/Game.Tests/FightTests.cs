@@ -1,0 +1,95 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 10, 11, 12, 14 and 18: moving, attacking, abilities, the spell card and game over.</summary>
+public class FightTests : PlayTest
+{
+    /// <summary>Skips the turns it takes to have that many crystals.</summary>
+    static void Crystals(int hero1, int hero2)
+    {
+        _01_Hero1Crystal.instance.usableCrystal = _01_Hero1Crystal.instance.totalCrystal = hero1;
+        _02_Hero2Crystal.instance.usableCrystal = _02_Hero2Crystal.instance.totalCrystal = hero2;
+    }
+
+    [Fact]
+    public void MoveOneStepFlyAnywhereAndDropBackRefunds()
+    {
+        StartGame(new[] { Card(12), Card(7), Card(4), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
+        Crystals(10, 10);
+        Do("drag MyCard/Card(Clone)[0] " + Cell(28), "wait 0.5");
+        Do("drag MyCard/Card(Clone)[0] " + Cell(18), "wait 0.5", "click " + Cell(9), "wait 0.5");
+        _08_Card walker = CardOn(28), flyer = CardOn(18);
+        EndTurn();
+        EndTurn();
+        Assert.Equal("10/10", TextAt("Hero1Crystal"));
+
+        Do("drag " + PathOf(walker) + " " + Cell(28), "wait 0.5");
+        Assert.Equal("10/10", TextAt("Hero1Crystal"));
+        Assert.Same(walker, CardOn(28));
+        Assert.False(walker.isMove);
+
+        Do("drag " + PathOf(walker) + " " + Cell(9), "wait 0.5");
+        Assert.Same(walker, CardOn(28));
+        Assert.Equal(Find(Cell(28)).transform.position, walker.transform.position);
+
+        Do("drag " + PathOf(walker) + " " + Cell(36), "wait 0.5");
+        Assert.Same(walker, CardOn(36));
+        Assert.Equal("6/10", TextAt("Hero1Crystal"));
+        Assert.Equal(Find(Cell(36)).transform.position, walker.transform.position);
+
+        Do("drag " + PathOf(flyer) + " " + Cell(45), "wait 0.5");
+        Assert.Same(flyer, CardOn(45));
+        NoExceptions();
+    }
+
+    /// <summary>
+    /// Hero1: A002 on 28 with outposts on 29 and 30, then its card on 30; hero2: A002 on 34 with outposts on
+    /// 33 and 32, then its card on 31, next to hero1's; back to hero1's turn.
+    /// </summary>
+    void FrontLine(string hero1Card, string hero2Card, string hero1Spare = null, string hero2Spare = null)
+    {
+        StartGame(new[] { Card(2), hero1Card, hero1Spare ?? Card(5), Card(5) }, new[] { Card(2), hero2Card, hero2Spare ?? Card(5), Card(5) }, Card(5), Card(5));
+        Crystals(10, 10);
+        Do("drag MyCard/Card(Clone)[0] " + Cell(28), "wait 0.3", "click " + Cell(29), "wait 0.2", "click " + Cell(30), "wait 0.2");
+        Do("drag MyCard/Card(Clone)[0] " + Cell(30), "wait 0.5");
+        EndTurn();
+        Crystals(10, 10);
+        Do("drag EnemyCard/Card(Clone)[0] " + Cell(34), "wait 0.3", "click " + Cell(33), "wait 0.2", "click " + Cell(32), "wait 0.2");
+        Do("drag EnemyCard/Card(Clone)[0] " + Cell(31), "wait 0.5");
+        EndTurn();
+        Assert.Equal("hero1", _04_GameController.instance.currentHeroName);
+    }
+
+    [Fact]
+    public void AttackHitsOnceStrikesBackAndKills()
+    {
+        FrontLine(Card(8), Card(21));
+        _08_Card attacker = CardOn(30), target = CardOn(31);
+        Assert.Equal(Card(8), attacker.cardName);
+        Assert.Equal(Card(21), target.cardName);
+
+        Do("click " + PathOf(attacker), "click " + Cell(40));
+        Assert.False(_04_GameController.instance.isAttacker);
+        Assert.False(attacker.attackerImage.activeSelf);
+
+        Do("click " + PathOf(attacker), "wait 0.3");
+        Assert.True(target.attackImageHero1.activeSelf);
+        Do("click " + PathOf(target), "wait 0.2");
+        Assert.Contains("AttackArrow(Clone)", Do("show GameController"));
+        Do("wait 1");
+        Assert.Equal(2, target.health);
+        Assert.Contains("HurtText \"-4\"", Do("show " + PathOf(target)));
+        Assert.True(attacker.isAttack);
+
+        Do("wait 2.5");
+        Assert.Equal(-2, attacker.health);
+        Do("wait 3");
+        Assert.True(attacker == null);
+        Assert.Null(CardOn(30));
+        Assert.Equal(2, target.health);
+        Assert.Equal(4, _10_FightCardController.instance.fightCardHero1List.Count);
+        NoExceptions();
+    }
+}
