@@ -45,28 +45,51 @@ public class FightTests : PlayTest
     }
 
     /// <summary>
-    /// Hero1: A002 on 28 with outposts on 29 and 30, then its card on 30; hero2: A002 on 34 with outposts on
-    /// 33 and 32, then its card on 31, next to hero1's; back to hero1's turn.
+    /// Hero1: A002 on 28 with outposts on 29 and 30, then its card on 31; hero2: A002 on 34 with outposts on
+    /// 33 and 32, then its card on 32, next to hero1's, and a spare on 41; back to hero1's turn.
     /// </summary>
-    void FrontLine(string hero1Card, string hero2Card, string hero1Spare = null, string hero2Spare = null)
+    void FrontLine(string hero1Card, string hero2Card, string hero2Spare = null)
     {
-        StartGame(new[] { Card(2), hero1Card, hero1Spare ?? Card(5), Card(5) }, new[] { Card(2), hero2Card, hero2Spare ?? Card(5), Card(5) }, Card(5), Card(5));
+        StartGame(new[] { Card(2), hero1Card, Card(5), Card(5) }, new[] { Card(2), hero2Card, hero2Spare ?? Card(5), Card(5) }, Card(5), Card(5));
         Crystals(10, 10);
         Do("drag MyCard/Card(Clone)[0] " + Cell(28), "wait 0.3", "click " + Cell(29), "wait 0.2", "click " + Cell(30), "wait 0.2");
-        Do("drag MyCard/Card(Clone)[0] " + Cell(30), "wait 0.5");
+        Do("drag MyCard/Card(Clone)[0] " + Cell(31), "wait 0.5");
+        PlaceOutposts();
         EndTurn();
         Crystals(10, 10);
         Do("drag EnemyCard/Card(Clone)[0] " + Cell(34), "wait 0.3", "click " + Cell(33), "wait 0.2", "click " + Cell(32), "wait 0.2");
-        Do("drag EnemyCard/Card(Clone)[0] " + Cell(31), "wait 0.5");
+        Do("drag EnemyCard/Card(Clone)[0] " + Cell(32), "wait 0.5");
+        PlaceOutposts();
+        if (hero2Spare != null)
+        {
+            Do("drag EnemyCard/Card(Clone)[0] " + Cell(41), "wait 0.5");
+            PlaceOutposts();
+        }
         EndTurn();
         Assert.Equal("hero1", _04_GameController.instance.currentHeroName);
+    }
+
+    /// <summary>Places outposts on the free cells farthest back until the resource is spent.</summary>
+    void PlaceOutposts()
+    {
+        Do("wait 0.2");
+        while (_04_GameController.instance.isSummonFightCard_Boarding)
+        {
+            bool hero1 = _04_GameController.instance.currentHeroName == "hero1";
+            var cells = Enumerable.Range(0, 63).Where(i =>
+            {
+                _11_FightCube cube = _15_FightCubeController.instance.fightCubes[i].GetComponent<_11_FightCube>();
+                return cube.tag == "FightCube" && cube.isCanSummonBoard && (hero1 ? cube.isCanSummonHero1 : cube.isCanSummonHero2);
+            });
+            Do("click " + Cell(hero1 ? cells.First() : cells.Last()), "wait 0.2");
+        }
     }
 
     [Fact]
     public void AttackHitsOnceStrikesBackAndKills()
     {
         FrontLine(Card(8), Card(21));
-        _08_Card attacker = CardOn(30), target = CardOn(31);
+        _08_Card attacker = CardOn(31), target = CardOn(32);
         Assert.Equal(Card(8), attacker.cardName);
         Assert.Equal(Card(21), target.cardName);
 
@@ -87,9 +110,47 @@ public class FightTests : PlayTest
         Assert.Equal(-2, attacker.health);
         Do("wait 3");
         Assert.True(attacker == null);
-        Assert.Null(CardOn(30));
+        Assert.Null(CardOn(31));
         Assert.Equal(2, target.health);
         Assert.Equal(4, _10_FightCardController.instance.fightCardHero1List.Count);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void StealthedTargetIsNotHit()
+    {
+        FrontLine(Card(11), Card(4));
+        _08_Card attacker = CardOn(31), target = CardOn(32);
+        Assert.True(target.stealthEffect.activeSelf);
+        Do("click " + PathOf(attacker), "wait 0.3", "click " + PathOf(target), "wait 1.5");
+        Assert.Equal("潛行的戰棋不是有效的攻擊目標。", TextAt("GameInformation/Text"));
+        Assert.Equal(3, target.health);
+        Assert.False(attacker.isAttack);
+        Assert.False(_04_GameController.instance.isAttacker);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TauntTrapsMustBeHitFirstAndEachCardAttacksOnce()
+    {
+        FrontLine(Card(11), Card(10), Card(11));
+        _08_Card attacker = CardOn(31), taunt = CardOn(32), other = CardOn(41);
+        Assert.True(attacker.isTauntTrapped);
+        Assert.True(attacker.tauntTrappedImage.activeSelf);
+
+        Do("drag " + PathOf(attacker) + " " + Cell(30), "wait 0.5");
+        Assert.Same(attacker, CardOn(31));
+        Assert.Equal("必須先攻擊有嘲諷的戰棋。", TextAt("GameInformation/Text"));
+
+        Do("click " + PathOf(attacker), "wait 0.3", "click " + PathOf(other), "wait 1.5");
+        Assert.Equal(3, other.health);
+        Assert.False(attacker.isAttack);
+
+        Do("click " + PathOf(attacker), "wait 0.3", "click " + PathOf(taunt), "wait 1.5");
+        Assert.Equal(2, taunt.health);
+        Assert.True(attacker.isAttack);
+        Do("wait 3", "click " + PathOf(attacker), "wait 0.3");
+        Assert.False(_04_GameController.instance.isAttacker);
         NoExceptions();
     }
 }
