@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>Jobs 10, 11, 12, 14 and 18: moving, attacking, abilities, the spell card and game over.</summary>
 public class FightTests : PlayTest
 {
-    /// <summary>Skips the turns it takes to have that many crystals.</summary>
-    static void Crystals(int hero1, int hero2)
-    {
-        _01_Hero1Crystal.instance.usableCrystal = _01_Hero1Crystal.instance.totalCrystal = hero1;
-        _02_Hero2Crystal.instance.usableCrystal = _02_Hero2Crystal.instance.totalCrystal = hero2;
-    }
-
     [Fact]
     public void MoveOneStepFlyAnywhereAndDropBackRefunds()
     {
@@ -42,47 +35,6 @@ public class FightTests : PlayTest
         Do("drag " + PathOf(flyer) + " " + Cell(45), "wait 0.5");
         Assert.Same(flyer, CardOn(45));
         NoExceptions();
-    }
-
-    /// <summary>
-    /// Hero1: A002 on 28 with outposts on 29 and 30, then its card on 31; hero2: A002 on 34 with outposts on
-    /// 33 and 32, then its card on 32, next to hero1's, and a spare on 41; back to hero1's turn.
-    /// </summary>
-    void FrontLine(string hero1Card, string hero2Card, string hero2Spare = null)
-    {
-        StartGame(new[] { Card(2), hero1Card, Card(5), Card(5) }, new[] { Card(2), hero2Card, hero2Spare ?? Card(5), Card(5) }, Card(5), Card(5));
-        Crystals(10, 10);
-        Do("drag MyCard/Card(Clone)[0] " + Cell(28), "wait 0.3", "click " + Cell(29), "wait 0.2", "click " + Cell(30), "wait 0.2");
-        Do("drag MyCard/Card(Clone)[0] " + Cell(31), "wait 0.5");
-        PlaceOutposts();
-        EndTurn();
-        Crystals(10, 10);
-        Do("drag EnemyCard/Card(Clone)[0] " + Cell(34), "wait 0.3", "click " + Cell(33), "wait 0.2", "click " + Cell(32), "wait 0.2");
-        Do("drag EnemyCard/Card(Clone)[0] " + Cell(32), "wait 0.5");
-        PlaceOutposts();
-        if (hero2Spare != null)
-        {
-            Do("drag EnemyCard/Card(Clone)[0] " + Cell(41), "wait 0.5");
-            PlaceOutposts();
-        }
-        EndTurn();
-        Assert.Equal("hero1", _04_GameController.instance.currentHeroName);
-    }
-
-    /// <summary>Places outposts on the free cells farthest back until the resource is spent.</summary>
-    void PlaceOutposts()
-    {
-        Do("wait 0.2");
-        while (_04_GameController.instance.isSummonFightCard_Boarding)
-        {
-            bool hero1 = _04_GameController.instance.currentHeroName == "hero1";
-            var cells = Enumerable.Range(0, 63).Where(i =>
-            {
-                _11_FightCube cube = _15_FightCubeController.instance.fightCubes[i].GetComponent<_11_FightCube>();
-                return cube.tag == "FightCube" && cube.isCanSummonBoard && (hero1 ? cube.isCanSummonHero1 : cube.isCanSummonHero2);
-            });
-            Do("click " + Cell(hero1 ? cells.First() : cells.Last()), "wait 0.2");
-        }
     }
 
     [Fact]

@@ -76,4 +76,61 @@ public abstract class PlayTest
 
     /// <summary>Ends the turn and waits until the other side has drawn.</summary>
     protected void EndTurn() { Do("click EndTurnButton", "wait 3.5"); }
+
+    /// <summary>Skips the turns it takes to have that many crystals.</summary>
+    protected static void Crystals(int hero1, int hero2)
+    {
+        _01_Hero1Crystal.instance.usableCrystal = _01_Hero1Crystal.instance.totalCrystal = hero1;
+        _02_Hero2Crystal.instance.usableCrystal = _02_Hero2Crystal.instance.totalCrystal = hero2;
+    }
+
+    /// <summary>Hero1's first turn: A002 on 28 with outposts on 29 and 30, then its next card on the cell.</summary>
+    protected void Hero1Front(int cell = 31)
+    {
+        Crystals(10, 10);
+        Do("drag MyCard/Card(Clone)[0] " + Cell(28), "wait 0.3", "click " + Cell(29), "wait 0.2", "click " + Cell(30), "wait 0.2");
+        Do("drag MyCard/Card(Clone)[0] " + Cell(cell), "wait 0.5");
+        PlaceOutposts();
+        EndTurn();
+    }
+
+    /// <summary>Hero2's first turn: A002 on 34 with outposts on 33 and 32, then its next card on the cell.</summary>
+    protected void Hero2Front(int cell = 32)
+    {
+        Crystals(10, 10);
+        Do("drag EnemyCard/Card(Clone)[0] " + Cell(34), "wait 0.3", "click " + Cell(33), "wait 0.2", "click " + Cell(32), "wait 0.2");
+        Do("drag EnemyCard/Card(Clone)[0] " + Cell(cell), "wait 0.5");
+        PlaceOutposts();
+    }
+
+    /// <summary>Hero1's card on 31 faces hero2's card on 32 (and a spare on 41); back to hero1's turn, its spare in hand.</summary>
+    protected void FrontLine(string hero1Card, string hero2Card, string hero2Spare = null, string hero1Spare = null)
+    {
+        StartGame(new[] { Card(2), hero1Card, hero1Spare ?? Card(5), Card(5) }, new[] { Card(2), hero2Card, hero2Spare ?? Card(5), Card(5) }, Card(5), Card(5));
+        Hero1Front();
+        Hero2Front();
+        if (hero2Spare != null)
+        {
+            Do("drag EnemyCard/Card(Clone)[0] " + Cell(41), "wait 0.5");
+            PlaceOutposts();
+        }
+        EndTurn();
+        Assert.Equal("hero1", _04_GameController.instance.currentHeroName);
+    }
+
+    /// <summary>Places outposts on the free cells farthest back until the resource is spent.</summary>
+    protected void PlaceOutposts()
+    {
+        Do("wait 0.2");
+        while (_04_GameController.instance.isSummonFightCard_Boarding)
+        {
+            bool hero1 = _04_GameController.instance.currentHeroName == "hero1";
+            IEnumerable<int> cells = Enumerable.Range(0, 63).Where(i =>
+            {
+                _11_FightCube cube = _15_FightCubeController.instance.fightCubes[i].GetComponent<_11_FightCube>();
+                return cube.tag == "FightCube" && cube.isCanSummonBoard && (hero1 ? cube.isCanSummonHero1 : cube.isCanSummonHero2);
+            });
+            Do("click " + Cell(hero1 ? cells.First() : cells.Last()), "wait 0.2");
+        }
+    }
 }
