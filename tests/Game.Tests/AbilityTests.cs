@@ -113,4 +113,75 @@ public class AbilityTests : PlayTest
         Assert.Equal(2, taunt.attack);
         NoExceptions();
     }
+
+    /// <summary>Hero1's card on 31 faces an outpost on 32 left bare (hero2's card stands on 33).</summary>
+    _08_Card AttackBareOutpost(string destroyer)
+    {
+        StartGame(new[] { Card(2), destroyer, Card(5), Card(5) }, new[] { Card(2), Card(11), Card(5), Card(5) }, Card(5), Card(5));
+        Hero1Front();
+        Hero2Front(33);
+        EndTurn();
+        _08_Card card = CardOn(31);
+        GameObject outpost = Cube(32).fightCube_Board;
+        Do("click " + PathOf(card), "wait 0.3", "click " + Player.PathOf(outpost), "wait 3.5");
+        Assert.True(outpost == null);
+        return card;
+    }
+
+    [Fact]
+    public void DestroyA020GrowsWhenItDestroysAnOutpost()
+    {
+        _08_Card card = AttackBareOutpost(Card(20));
+        Assert.Equal(4, card.attack);
+        Assert.Equal(3, card.health);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void DestroyA022SummonsATokenOnTheOutpostsCell()
+    {
+        AttackBareOutpost(Card(22));
+        Assert.Equal(Card(23), CardOn(32).cardName);
+        Assert.Equal("FightCardHero1", CardOn(32).tag);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void DestroyA021HealsFullyWhenItDestroysAnOutpost()
+    {
+        FrontLine(Card(21), Card(11));
+        _08_Card card = CardOn(31);
+        Do("click " + PathOf(card), "wait 0.3", "click " + PathOf(CardOn(32)), "wait 6");
+        Assert.Equal(3, card.health);
+        EndTurn();
+        EndTurn();
+        GameObject outpost = Cube(32).fightCube_Board;
+        Do("click " + PathOf(card), "wait 0.3", "click " + Player.PathOf(outpost), "wait 2.5");
+        Assert.Equal(6, card.health);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void DeathrattleA006DrawsItsOwnerACard()
+    {
+        FrontLine(Card(6), Card(21));
+        EndTurn();
+        int hand = _06_MyCard.instance.cardList.Count;
+        Do("click " + PathOf(CardOn(32)), "wait 0.3", "click " + PathOf(CardOn(31)), "wait 5");
+        Assert.Null(CardOn(31));
+        Assert.Equal(hand + 1, _06_MyCard.instance.cardList.Count);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void BlastA015ReachesThreeCellsOut()
+    {
+        FrontLine(Card(15), Card(21));
+        _08_Card far = CardOn(34);
+        Do("click " + PathOf(CardOn(31)), "wait 0.3");
+        Assert.True(far.attackImageHero1.activeSelf);
+        Do("click " + PathOf(far), "wait 1.5");
+        Assert.Equal(-2, far.health);
+        NoExceptions();
+    }
 }
