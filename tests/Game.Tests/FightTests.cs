@@ -105,4 +105,53 @@ public class FightTests : PlayTest
         Assert.False(_04_GameController.instance.isAttacker);
         NoExceptions();
     }
+
+    [Fact]
+    public void SpellCardDealsThreeDamageToAnEnemyOnHero1sTurnOnce()
+    {
+        FrontLine(Card(11), Card(21));
+        _08_Card enemy = CardOn(32);
+        Do("drag B000-02 " + PathOf(CardOn(31)), "wait 2");
+        Assert.Equal(3, CardOn(31).health);
+        Assert.NotNull(Player.Find("B000-02"));
+        Do("drag B000-02 " + PathOf(enemy), "wait 1");
+        Assert.Equal(3, enemy.health);
+        Do("wait 1.5");
+        Assert.Null(Player.Find("B000-02"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void Hero2sDeathIsVictoryAndContinueOpensMainMenu()
+    {
+        FrontLine(Card(11), Card(21));
+        _08_Card hero2 = CardOn(35);
+        hero2.health = 3;
+        Do("drag B000-02 " + PathOf(hero2), "wait 3.5");
+        Assert.True(Find("GameController/Victory").activeSelf);
+        Assert.False(Find("Music").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("victory_Sound", Find("GameSound").GetComponent<AudioSource>().clip.name);
+        Assert.False(Find("GameController/Victory/ContinueButton").GetComponent<Button>().enabled);
+        Do("wait 1.6");
+        Assert.True(Find("GameController/Victory/ContinueButton").GetComponent<Button>().enabled);
+        Assert.Equal("Show", Find("GameController/Victory/EndBlackMask").GetComponent<Animator>().currentState);
+        Do("click GameController/Victory/ContinueButton");
+        Assert.Equal("02-MainMenu", Engine.loadedScene);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void Hero1sDeathIsDefeat()
+    {
+        StartGame(new[] { Card(2), Card(11), Card(5), Card(5) }, new[] { Card(2), Card(21), Card(16), Card(5) }, Card(5), Card(5));
+        Hero1Front();
+        Hero2Front();
+        CardOn(27).health = 2;
+        Crystals(10, 10);
+        Do("drag EnemyCard/Card(Clone)[0] " + Cell(33), "wait 0.5", "click " + PathOf(CardOn(27)), "wait 3.5");
+        Assert.True(Find("GameController/Defeat").activeSelf);
+        Assert.False(Find("GameController/Victory").activeSelf);
+        Assert.Equal("defeat_Sound", Find("GameSound").GetComponent<AudioSource>().clip.name);
+        NoExceptions();
+    }
 }

@@ -38,7 +38,11 @@ public abstract class PlayTest
 
     protected string TextAt(string path) { return Find(path).GetComponent<Text>().text; }
 
-    protected void NoExceptions() { Assert.Empty(Engine.loggedExceptions); }
+    protected void NoExceptions()
+    {
+        Assert.Empty(Engine.loggedExceptions);
+        Assert.DoesNotContain(printed, line => line.StartsWith("Error"));
+    }
 
     /// <summary>
     /// Opens the game with chosen opening hands and every draw of a side being one card, confirms the
