@@ -455,7 +455,14 @@ namespace UnityEngine
 
             RunCoroutines();
             RunInvokes();
-            if (frameUpdate != null) frameUpdate();
+            try
+            {
+                if (frameUpdate != null) frameUpdate();
+            }
+            catch (Exception e)
+            {
+                LogException(e);
+            }
             RunAnimationEvents();
 
             List<DelayedDestroy> due = destroys.FindAll(d => d.at <= time + Epsilon);

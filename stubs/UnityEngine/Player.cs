@@ -53,17 +53,22 @@ namespace UnityEngine
             string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#")) return "";
             string result = "";
+            float seconds = 1f;
+            if (words[0] == "wait" && words.Length > 1 && !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+            {
+                words[0] = "usage: wait SECONDS";
+            }
             switch (words[0])
             {
                 case "click": result = Pointer(words, 1, (t, e) => Send<IPointerClickHandler>(t, h => h.OnPointerClick(e))); break;
                 case "enter": result = Pointer(words, 1, (t, e) => Send<IPointerEnterHandler>(t, h => h.OnPointerEnter(e))); break;
                 case "exit": result = Pointer(words, 1, (t, e) => Send<IPointerExitHandler>(t, h => h.OnPointerExit(e))); break;
                 case "drag": result = words.Length < 3 ? "usage: drag PATH TO" : Drag(words[1], words[2]); break;
-                case "wait": Wait(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 1f); break;
+                case "wait": Wait(seconds); break;
                 case "key": result = Key(words.Length > 1 ? words[1] : ""); break;
                 case "show": result = Show(words.Length > 1 ? words[1] : ""); break;
                 case "quit": Engine.quitRequested = true; break;
-                default: result = "unknown command: " + words[0] + " (click, enter, exit, drag, wait, key, show, quit)"; break;
+                default: result = words[0].StartsWith("usage") ? words[0] : "unknown command: " + words[0] + " (click, enter, exit, drag, wait, key, show, quit)"; break;
             }
             if (result.Length > 0) output(result.TrimEnd('\n'));
             return result;

@@ -79,7 +79,9 @@ public class TurnTests : PlayTest
         StartGame(new[] { Card(2), Card(4), Card(8), Card(5) }, new[] { Card(2), Card(4), Card(8), Card(5) });
         Do("drag MyCard/Card(Clone)[0] " + Cell(28));
         Assert.Equal("0/2", TextAt("Hero1Crystal"));
+        Assert.True(CardOn(28).sleepText.activeSelf);
         EndTurn();
+        Assert.False(CardOn(28).sleepText.activeSelf);
         Assert.Equal("2/2", TextAt("Hero2Crystal"));
         EndTurn();
         Assert.Equal("3/3", TextAt("Hero1Crystal"));
