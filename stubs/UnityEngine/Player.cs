@@ -120,6 +120,8 @@ namespace UnityEngine
             Input.mousePosition = e.position;
             Send<IDragHandler>(dragged, h => h.OnDrag(e));
             Wait(0.1f);
+            // A dragged object destroyed meanwhile is no longer dropped, as in the engine's event system.
+            if (dragged == null) return from + " was destroyed while dragged";
             if (Target(to, out problem) != null) Send<IDropHandler>(target, h => h.OnDrop(e));
             Send<IEndDragHandler>(dragged, h => h.OnEndDrag(e));
             Engine.Frame();
