@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger = true;
     }
 
     public class BoxCollider2D : Collider2D
@@ -95,7 +94,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Space, Return, Escape }
+    public enum KeyCode { None, Space }
 
     public static class Input
     {
@@ -131,7 +130,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Engine.log(message == null ? "Null" : message.ToString()); }
         public static void LogError(object message) { Engine.log("Error: " + message); }
         public static void LogException(Exception e) { Engine.LogException(e); }
     }

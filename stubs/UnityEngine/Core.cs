@@ -37,7 +37,6 @@ namespace UnityEngine
         {
             return Cloner.Instantiate(original, position);
         }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -55,7 +54,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -95,15 +93,6 @@ namespace UnityEngine
                 if (components[i] is T && !components[i].destroyed) return (T)(object)components[i];
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            for (int i = 0; i < components.Count; i++)
-            {
-                if (type.IsInstanceOfType(components[i]) && !components[i].destroyed) return components[i];
-            }
-            return null;
         }
 
         public T[] GetComponents<T>()
@@ -147,7 +136,6 @@ namespace UnityEngine
         public override string name { get { return gameObjectValue.name; } set { gameObjectValue.name = value; } }
 
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
     }
 
     public class Behaviour : Component
@@ -173,7 +161,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
@@ -193,7 +181,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentValue; } set { SetParent(value, true); } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
 
@@ -226,8 +213,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
     public class RectTransform : Transform

@@ -20,8 +20,6 @@ namespace UnityEngine.Events
             persistentCalls.Add(new KeyValuePair<Object, string>(target, methodName));
         }
 
-        public int GetPersistentEventCount() { return persistentCalls.Count; }
-
         internal UnityEventBase CloneRemapped(Func<Object, Object> map)
         {
             UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
