@@ -55,8 +55,8 @@ public class _31_PlaySceneBuilder
         _04_GameController gameController = BuildGameController();
         _15_FightCubeController fightCubeController = BuildBoard();
         _10_FightCardController fightCardController = BuildFightCardController();
-        BuildHand<_06_MyCard>("MyCard", -300, -45);
-        BuildHand<_07_EnemyCard>("EnemyCard", 300, 45);
+        BuildHand<_06_MyCard>("MyCard", -560, 45);
+        BuildHand<_07_EnemyCard>("EnemyCard", 560, -45);
         BuildCardGenerator(cardPrefab, chessCardSprites);
         BuildInformation(chessCardSprites, gameController.playSceneAudio);
         BuildStartingHands();
@@ -283,7 +283,10 @@ public class _31_PlaySceneBuilder
         return fightCardController;
     }
 
-    /// <summary>A hand: cards stack down from FromCard by the step to ToCard, with 6 cost slots beside them.</summary>
+    /// <summary>
+    /// A hand: cards stack down from FromCard by the step to ToCard, with 6 cost slots beside them; it
+    /// stands far enough out that no cube of a card in hand reaches the board.
+    /// </summary>
     static void BuildHand<T>(string name, float x, float slotX) where T : MonoBehaviour
     {
         GameObject hand = _30_SceneBuilder.Create(name, null, x, 0);
@@ -368,8 +371,8 @@ public class _31_PlaySceneBuilder
         }
         preview.cardSprites[chessCardSprites.Length] = new Sprite("A000-Hidden");
 
-        _30_SceneBuilder.AddText(_30_SceneBuilder.Create("Hero1Crystal", null, -300, -160), "2/2").gameObject.AddComponent<_01_Hero1Crystal>();
-        _30_SceneBuilder.AddText(_30_SceneBuilder.Create("Hero2Crystal", null, 300, -160), "2/2").gameObject.AddComponent<_02_Hero2Crystal>();
+        _30_SceneBuilder.AddText(_30_SceneBuilder.Create("Hero1Crystal", null, -560, -160), "2/2").gameObject.AddComponent<_01_Hero1Crystal>();
+        _30_SceneBuilder.AddText(_30_SceneBuilder.Create("Hero2Crystal", null, 560, -160), "2/2").gameObject.AddComponent<_02_Hero2Crystal>();
 
         GameObject endTurnButton = _30_SceneBuilder.Create("EndTurnButton", null, 0, -200);
         _03_EndTurnButton endTurn = endTurnButton.AddComponent<_03_EndTurnButton>();
@@ -411,7 +414,7 @@ public class _31_PlaySceneBuilder
         gameNote.titleText = _30_SceneBuilder.AddText(_30_SceneBuilder.Create("Title", note.transform, 0, 30), "");
         gameNote.contentText = _30_SceneBuilder.AddText(_30_SceneBuilder.Create("Content", note.transform, 0, -10), "");
 
-        GameObject hero1DeckCount = BuildDeckCount("Hero1DeckCount", -300, -210);
+        GameObject hero1DeckCount = BuildDeckCount("Hero1DeckCount", -560, -210);
         _22_Hero1DeckCount deck1 = hero1DeckCount.AddComponent<_22_Hero1DeckCount>();
         deck1.hero1DeckCount_Text = hero1DeckCount.transform.Find("Count").GetComponent<Text>();
         deck1.isReplaceText = hero1DeckCount.transform.Find("ReplaceText").GetComponent<Text>();
@@ -419,7 +422,7 @@ public class _31_PlaySceneBuilder
         deck1.OnReplaceColor = Color.white;
         deck1.OffReplaceColor = Color.gray;
 
-        GameObject hero2DeckCount = BuildDeckCount("Hero2DeckCount", 300, -210);
+        GameObject hero2DeckCount = BuildDeckCount("Hero2DeckCount", 560, -210);
         _23_Hero2DeckCount deck2 = hero2DeckCount.AddComponent<_23_Hero2DeckCount>();
         deck2.hero2DeckCount_Text = hero2DeckCount.transform.Find("Count").GetComponent<Text>();
         deck2.isReplaceText = hero2DeckCount.transform.Find("ReplaceText").GetComponent<Text>();
@@ -484,7 +487,7 @@ public class _31_PlaySceneBuilder
 
     static void BuildSpellCard(GameObject[] attackEffects)
     {
-        GameObject spell = _30_SceneBuilder.Create("B000-02", null, -380, 0);
+        GameObject spell = _30_SceneBuilder.Create("B000-02", null, -480, 0);
         spell.tag = "MySpellCardHero1";
         _30_SceneBuilder.AddImage(spell, "B000-02", 35, 35);
         spell.AddComponent<BoxCollider2D>().size = new Vector2(35, 35);

@@ -35,7 +35,9 @@ namespace UnityEngine
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Cloner.Instantiate(original, position);
+            Object clone = Cloner.Instantiate(original, position);
+            ((clone as GameObject) ?? ((Component)clone).gameObject).transform.localRotation = rotation;
+            return clone;
         }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }

@@ -423,15 +423,13 @@ namespace UnityEngine
 
         #region Frame
 
-        /// <summary>One frame: triggers, Start, Update, coroutines, Invoke, tweens, animation events, Destroy, scene load.</summary>
+        /// <summary>One frame: Start, triggers, Update, coroutines, Invoke, tweens, animation events, Destroy, scene load.</summary>
         public static void Frame()
         {
             frameCount++;
             time += deltaTime;
 
             List<GameObject> active = ActiveObjects();
-            RunTriggers(active);
-
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
             foreach (GameObject go in active)
             {
@@ -448,6 +446,7 @@ namespace UnityEngine
                     CallMethod(b, "Start");
                 }
             }
+            RunTriggers(ActiveObjects());
             foreach (MonoBehaviour b in behaviours)
             {
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) CallMethod(b, "Update");

@@ -239,7 +239,8 @@ namespace UnityEngine
             {
                 GameObject go = Find(path);
                 if (go == null) return "no object at " + path;
-                if (go.activeInHierarchy) ShowTree(go.transform, 0, sb);
+                if (!go.activeInHierarchy) return path + " is not active";
+                ShowTree(go.transform, 0, sb);
             }
             return sb.ToString();
         }
@@ -268,6 +269,8 @@ namespace UnityEngine
                 sb.Append(" <").Append(image.sprite == null ? "blank" : image.sprite.name).Append('>');
                 if (image.color != Color.white) sb.Append(' ').Append(image.color);
             }
+            BoxCollider2D box = go.GetComponent<BoxCollider2D>();
+            if (sb.Length > 0 && box != null && box.enabled) sb.Append(" at ").Append((Vector2)go.transform.position);
             Button button = go.GetComponent<Button>();
             if (button != null) sb.Append(button.enabled && button.interactable ? " [button]" : " [button disabled]");
             Toggle toggle = go.GetComponent<Toggle>();

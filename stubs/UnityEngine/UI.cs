@@ -146,7 +146,7 @@ namespace UnityEngine.UI
         public bool allowSwitchOff;
     }
 
-    /// <summary>Flips on click; in a group, turning one on turns the others off.</summary>
+    /// <summary>Flips on click; in a group one stays on, and turning one on turns the others off.</summary>
     public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool> { }
@@ -162,23 +162,27 @@ namespace UnityEngine.UI
             {
                 if (isOnValue == value) return;
                 isOnValue = value;
-                if (group && value)
+                if (group)
                 {
+                    List<Toggle> others = new List<Toggle>();
                     foreach (GameObject go in Engine.ActiveObjects())
                     {
                         Toggle other = go.GetComponent<Toggle>();
-                        if (other != null && other != this && other.group == group) other.isOn = false;
+                        if (other != null && other != this && other.group == group) others.Add(other);
+                    }
+                    if (isOnValue || (!group.allowSwitchOff && !others.Exists(t => t.isOnValue)))
+                    {
+                        isOnValue = true;
+                        foreach (Toggle other in others) other.isOn = false;
                     }
                 }
-                onValueChanged.Invoke(value);
+                onValueChanged.Invoke(isOnValue);
             }
         }
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (!isActiveAndEnabled || !interactable) return;
-            if (group && isOnValue && !group.allowSwitchOff) return;
-            isOn = !isOn;
+            if (isActiveAndEnabled && interactable) isOn = !isOn;
         }
     }
 }
