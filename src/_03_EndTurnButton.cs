@@ -43,7 +43,10 @@ public class _03_EndTurnButton : MonoBehaviour
             {
                 _09_ShowCard.instance.CloseShowCard();
                 _10_FightCardController.instance.CloseFightCardAttackImage();
-                _04_GameController.instance.showAttackAreaFightCard.GetComponent<_08_Card>().attackerImage.SetActive(false);
+                if (_04_GameController.instance.showAttackAreaFightCard != null)
+                {
+                    _04_GameController.instance.showAttackAreaFightCard.GetComponent<_08_Card>().attackerImage.SetActive(false);
+                }
                 _04_GameController.instance.showAttackAreaFightCard = null;
                 _04_GameController.instance.isAttacker = false;
                 _04_GameController.instance.attacker = null;

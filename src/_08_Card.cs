@@ -479,7 +479,7 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
             }
         }
 
-        if (_04_GameController.instance.isSumming && isBoard)
+        if (_04_GameController.instance.isSumming && isBoard && _04_GameController.instance.summingCard.GetComponent<_08_Card>().summonerImage.activeSelf)
         {
             if (_04_GameController.instance.showAttackAreaFightCard != null)
             {
@@ -1420,7 +1420,7 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
                     cardIndex = 21;
                     crystal = 4;
                     boardResource = 0;
-                    attack = 3;
+                    attack = 4;
                     health = 6;
                     attackEffectIndex = 0;
                     maxHealth = health;

@@ -657,7 +657,7 @@ public class _11_FightCube : MonoBehaviour, IDropHandler, IPointerClickHandler
         }
 
         // 召唤卡牌
-        if (_04_GameController.instance.isSumming)
+        if (_04_GameController.instance.isSumming && _04_GameController.instance.summingCard.GetComponent<_08_Card>().summonerImage.activeSelf)
         {
             if (_04_GameController.instance.summingCard.tag == "MyCardHero1" && isCanSummonHero1)
             {

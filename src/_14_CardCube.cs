@@ -49,6 +49,7 @@ public class _14_CardCube : MonoBehaviour {
 
 	public void UpdateIsEnabledBoxCollider2D() { // 是為了優化，避免戰棋在CardCube內重新處理
 		if (transform.parent.parent.GetComponent <_08_Card>().isShowAttackArea) {
+			CancelInvoke ("CloseBoxCollider2D");
 			GetComponent <BoxCollider2D>().enabled = true;
 		}
 		else {

@@ -316,6 +316,11 @@ namespace UnityEngine
             invokes.Add(new InvokeCall { target = target, method = method, at = time + delay, frame = frameCount });
         }
 
+        internal static void CancelInvoke(MonoBehaviour target, string method)
+        {
+            invokes.RemoveAll(i => ReferenceEquals(i.target, target) && i.method == method);
+        }
+
         static void RunInvokes()
         {
             List<InvokeCall> due = invokes.FindAll(i => i.frame < frameCount && i.at <= time + Epsilon);

@@ -59,7 +59,7 @@ public class FightTests : PlayTest
         Assert.True(attacker.isAttack);
 
         Do("wait 2.5");
-        Assert.Equal(-2, attacker.health);
+        Assert.Equal(-3, attacker.health);
         Do("wait 3");
         Assert.True(attacker == null);
         Assert.Null(CardOn(31));

@@ -79,6 +79,15 @@ public class SummonTests : PlayTest
         Assert.Equal("FightCardHero1", second.tag);
         Assert.Equal("0/2", TextAt("Hero1Crystal"));
         Assert.Equal(Find(Cell(36)).transform.position, second.transform.position);
+
+        PlaceOutposts();
+        EndTurn();
+        EndTurn();
+        Crystals(10, 10);
+        Do("click MyCard/Card(Clone)[0]", "click " + Cell(28), "click " + Cell(28), "wait 1");
+        Assert.Same(first, CardOn(28));
+        Assert.Single(_10_FightCardController.instance.fightCardHero1List, card => card == first.gameObject);
+        Assert.Equal("8/10", TextAt("Hero1Crystal"));
         NoExceptions();
     }
 
