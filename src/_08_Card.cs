@@ -932,8 +932,8 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
         hurtAnim.DORestart();
        
         // Health is reduced without a floor, so it can go negative, for example 3 health hit by 4
-        // attack leaves -1. Death is only checked later in TakeDamageEnd, which the hurt animation
-        // is expected to call.
+        // attack leaves -1. Death is only checked later in TakeDamageEnd, which the hurt text's tween
+        // calls when it ends.
         health -= damage;
         SetAttackAndHealthText();
 
@@ -1062,7 +1062,7 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
     {
         switch (cardName)
         {
-            // In these names, the digits after the card index appear to match crystal,
+            // In these names, the digits after the card index match crystal,
             // boardResource, attack and health, in that order.
             case "A000-00-00-02-25":
                 {
@@ -1652,8 +1652,6 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
                     // right and down. They match the outer tips of the card 15 attack pattern.
                     for (int i = 0; i < 49; i++)
                     {
-                        // These indices are the four outer cells of the commander-shaped pattern
-                        // (3, 21, 27, 45).
                         if (i == 3 || i == 21 || i == 27 || i == 45)
                         {
                             cardCubes[i].GetComponent<_14_CardCube>().isAttackArea = true;
@@ -1720,8 +1718,8 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
     /// <summary>
     /// 指定攻击卡牌状态改变;
     /// </summary>
-    /// <param name="fightCard"></param>
-    public void SetAimFightCard(GameObject fightCard)
+    /// <param name="targetCard"></param>
+    public void SetAimFightCard(GameObject targetCard)
     {
         _04_GameController.instance.aimFightCard = null;
         _04_GameController.instance.isAimming = false;
@@ -1735,36 +1733,36 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
             case 1:
                 // This is a fixed 2 damage with an arrow, using effect 2 rather than the card's
                 // own attack value.
-                StartCoroutine(fightCard.GetComponent<_08_Card>().TakeDamage(this.gameObject, 2, true, 2));//受伤;
+                StartCoroutine(targetCard.GetComponent<_08_Card>().TakeDamage(this.gameObject, 2, true, 2));//受伤;
                 break;
 
             case 2:
-                GameObject current = Instantiate(attackEffects[7], fightCard.GetComponent<_08_Card>().fightCard.transform.localPosition, fightCard.GetComponent<_08_Card>().fightCard.transform.localRotation) as GameObject;
-                current.transform.SetParent(fightCard.transform, false);
-                Destroy(current, 1.3f);
+                GameObject healEffect = Instantiate(attackEffects[7], targetCard.GetComponent<_08_Card>().fightCard.transform.localPosition, targetCard.GetComponent<_08_Card>().fightCard.transform.localRotation) as GameObject;
+                healEffect.transform.SetParent(targetCard.transform, false);
+                Destroy(healEffect, 1.3f);
 
-                fightCard.GetComponent<_08_Card>().healText.text = "+2";
-                fightCard.GetComponent<_08_Card>().healAnim.DORestart();
+                targetCard.GetComponent<_08_Card>().healText.text = "+2";
+                targetCard.GetComponent<_08_Card>().healAnim.DORestart();
 
                 // Healing is capped at maxHealth. For example, 5/6 health healed by 2 becomes 6,
                 // not 7.
-                if (fightCard.GetComponent<_08_Card>().health + 2 <= fightCard.GetComponent<_08_Card>().maxHealth)
+                if (targetCard.GetComponent<_08_Card>().health + 2 <= targetCard.GetComponent<_08_Card>().maxHealth)
                 {
-                    fightCard.GetComponent<_08_Card>().health += 2;
+                    targetCard.GetComponent<_08_Card>().health += 2;
                 }
                 else
                 {
-                    fightCard.GetComponent<_08_Card>().health = fightCard.GetComponent<_08_Card>().maxHealth;
+                    targetCard.GetComponent<_08_Card>().health = targetCard.GetComponent<_08_Card>().maxHealth;
                 }
 
-                fightCard.GetComponent<_08_Card>().SetAttackAndHealthText();
+                targetCard.GetComponent<_08_Card>().SetAttackAndHealthText();
 
                 break;
 
             case 3:
-                fightCard.GetComponent<_08_Card>().attack += 2;
-                fightCard.GetComponent<_08_Card>().SetAttackAndHealthText();
-                fightCard.GetComponent<_08_Card>().attackText.color = Color.green;
+                targetCard.GetComponent<_08_Card>().attack += 2;
+                targetCard.GetComponent<_08_Card>().SetAttackAndHealthText();
+                targetCard.GetComponent<_08_Card>().attackText.color = Color.green;
                 _16_GameSoundController.instance.PlaySound("battlecryBuff_Sound");
                 break;
         }
@@ -1996,16 +1994,16 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
     /// <summary>
     /// 共49个方格的数组区域初始化;
     /// </summary>
-    public void SetArea(params int[] temp)
+    public void SetArea(params int[] cellIndices)
     {
         #region TEST
         // This only ever sets cells to true. Calling it again adds to the existing pattern rather
         // than replacing it.
         for (int i = 0; i < 49; i++)
         {
-            for (int j = 0; j < temp.Length; j++)
+            for (int j = 0; j < cellIndices.Length; j++)
             {
-                if (i == temp[j])
+                if (i == cellIndices[j])
                 {
                     area[i] = true;
                 }
@@ -2032,15 +2030,15 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
     /// <summary>
     /// 共49个方格的攻击区域数组初始化;
     /// </summary>
-    public void SetAttackArea(params int[] temp)
+    public void SetAttackArea(params int[] cellIndices)
     {
         #region TEST
         // This also only adds to the pattern. Indices outside 0–48 are silently ignored.
         for (int i = 0; i < 49; i++)
         {
-            for (int j = 0; j < temp.Length; j++)
+            for (int j = 0; j < cellIndices.Length; j++)
             {
-                if (i == temp[j])
+                if (i == cellIndices[j])
                 {
                     attackArea[i] = true;
                 }
@@ -2470,12 +2468,12 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
         // The token uses the fixed card 23 definition. Its attack area is set up by hand below
         // because its tag is a FightCard tag, which SetAreaAndAttackCard would skip.
         card.GetComponent<_08_Card>().cardName = "A023-00-00-02-02";
-        _08_Card go = card.GetComponent<_08_Card>();
-        go.GetComponent<Image>().sprite = go.chessCardSprites[23];
-        go.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(35f, 35f);
-        go.GetComponent<Image>().GetComponent<BoxCollider2D>().size = new Vector2(1, 1);
+        _08_Card tokenCard = card.GetComponent<_08_Card>();
+        tokenCard.GetComponent<Image>().sprite = tokenCard.chessCardSprites[23];
+        tokenCard.GetComponent<Image>().rectTransform.sizeDelta = new Vector2(35f, 35f);
+        tokenCard.GetComponent<Image>().GetComponent<BoxCollider2D>().size = new Vector2(1, 1);
 
-        go.transform.Find("FightCard").gameObject.SetActive(true);
+        tokenCard.transform.Find("FightCard").gameObject.SetActive(true);
 
         card.GetComponent<_08_Card>().isSummon = true;
         card.GetComponent<_08_Card>().isSummonBoarding = false;
@@ -2550,9 +2548,9 @@ public class _08_Card : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler,
 
     public void PlaySummonCardAnimation()
     {
-        GameObject current = Instantiate(attackEffects[12], fightCard.transform.localPosition, fightCard.transform.localRotation) as GameObject;
-        current.transform.SetParent(transform, false);
-        Destroy(current, 0.5f);
+        GameObject summonEffect = Instantiate(attackEffects[12], fightCard.transform.localPosition, fightCard.transform.localRotation) as GameObject;
+        summonEffect.transform.SetParent(transform, false);
+        Destroy(summonEffect, 0.5f);
     }
 
     /// <summary>
