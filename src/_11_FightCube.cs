@@ -291,17 +291,17 @@ public class _11_FightCube : MonoBehaviour, IDropHandler, IPointerClickHandler
             if (tag == "FightCube")
             {
                 // 上色
-                bool colGetComponentMyCardHero1CurrentCanSummon = false;
+                bool isDraggedCardCanSummon = false;
                 if (col.tag == "MyCardHero1")
                 {
-                    colGetComponentMyCardHero1CurrentCanSummon = col.GetComponent<_08_Card>().isCanSummon;
+                    isDraggedCardCanSummon = col.GetComponent<_08_Card>().isCanSummon;
                 }
                 else if (col.tag == "FightBlue")
                 {
-                    colGetComponentMyCardHero1CurrentCanSummon = col.transform.parent.parent.GetComponent<_08_Card>().isCanSummon;
+                    isDraggedCardCanSummon = col.transform.parent.parent.GetComponent<_08_Card>().isCanSummon;
                 }
 
-                if (colGetComponentMyCardHero1CurrentCanSummon)
+                if (isDraggedCardCanSummon)
                 {
                     fightCubeImage.color = colorGreen;
                 }
@@ -368,17 +368,17 @@ public class _11_FightCube : MonoBehaviour, IDropHandler, IPointerClickHandler
             if (tag == "FightCube")
             {
                 // 上色
-                bool colGetComponentMyCardHero2CurrentCanSummon = false;
+                bool isDraggedCardCanSummon = false;
                 if (col.tag == "MyCardHero2")
                 {
-                    colGetComponentMyCardHero2CurrentCanSummon = col.GetComponent<_08_Card>().isCanSummon;
+                    isDraggedCardCanSummon = col.GetComponent<_08_Card>().isCanSummon;
                 }
                 else if (col.tag == "FightRed")
                 {
-                    colGetComponentMyCardHero2CurrentCanSummon = col.transform.parent.parent.GetComponent<_08_Card>().isCanSummon;
+                    isDraggedCardCanSummon = col.transform.parent.parent.GetComponent<_08_Card>().isCanSummon;
                 }
 
-                if (colGetComponentMyCardHero2CurrentCanSummon)
+                if (isDraggedCardCanSummon)
                 {
                     fightCubeImage.color = colorGreen;
                 }
@@ -1012,7 +1012,7 @@ public class _11_FightCube : MonoBehaviour, IDropHandler, IPointerClickHandler
 
             yield return new WaitForSeconds(0.1f);
 
-            if (_15_FightCubeController.instance.isAllFightCubesCanSummonBoard())
+            if (_15_FightCubeController.instance.isAnyFightCubeCanSummonBoard())
             {
                 _04_GameController.instance.isSummonFightCard_Boarding = true;
                 _04_GameController.instance.summonFightCard = card.gameObject;

@@ -58,7 +58,7 @@ public class _15_FightCubeController : MonoBehaviour {
 	/// Only cubes tagged FightCube count; both the side flag for the current hero and
 	/// isCanSummonBoard must be set. Any other hero name returns false.
 	/// </summary>
-	public bool isAllFightCubesCanSummonBoard() {
+	public bool isAnyFightCubeCanSummonBoard() {
 		if (_04_GameController.instance.currentHeroName == "hero1") {
 			for (int i = 0; i < fightCubes.Length; i++) {
 				if (fightCubes[i].tag == "FightCube") // 如果是戰場上的格子
@@ -82,7 +82,7 @@ public class _15_FightCubeController : MonoBehaviour {
 	}
 
 	public void CloseFightCubesCanSummonBoard() {
-		if (!isAllFightCubesCanSummonBoard()) { // 如果當前hero_FightCard及場地上的cardCube_FightCube都不能互動
+		if (!isAnyFightCubeCanSummonBoard()) { // 如果當前hero_FightCard及場地上的cardCube_FightCube都不能互動
 			CloseIsCanSummonBoard();
 
 			// summonFightCard must be non-null here; its resource and effect are reset before the

@@ -86,7 +86,7 @@ public class _21_CrystalItem : MonoBehaviour {
 				// Waits so cubes can refresh their summon flags before checking for a free square.
 				yield return new WaitForSeconds(0.1f);
 				// Hero1出牌後，則尚未出牌的手牌需要關閉該選項，達到（hero1尚未出牌之手牌）不能由(戰場hero1的戰棋）互動
-				if (_15_FightCubeController.instance.isAllFightCubesCanSummonBoard()) { // 如果戰場上的格子有受影響，則顯示戰棋全部光
+				if (_15_FightCubeController.instance.isAnyFightCubeCanSummonBoard()) { // 如果戰場上的格子有受影響，則顯示戰棋全部光
 					_04_GameController.instance.isSummonFightCard_Boarding = true;
 					_04_GameController.instance.summonFightCard = card.gameObject;
 				}
