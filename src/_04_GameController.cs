@@ -299,17 +299,17 @@ public class _04_GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Same single draw as DrawCard, but the side comes from the card name passed in, not the
+    /// Same single draw as DrawCard, but the side comes from the card tag passed in, not the
     /// current turn.
     /// </summary>
-    public IEnumerator DeathrattleFightCardDrawCard(string cardName)
+    public IEnumerator DeathrattleFightCardDrawCard(string cardTag)
     {
 
         gameState = GameState.CardGenerating;
 
         isUpdateCardState = true;
 
-        if (cardName == "FightCardHero1")
+        if (cardTag == "FightCardHero1")
         {
             if (_06_MyCard.instance.cardList.Count < 6)
             {
@@ -321,7 +321,7 @@ public class _04_GameController : MonoBehaviour
                 _06_MyCard.instance.AddCard(card);
             }
         }
-        else if (cardName == "FightCardHero2")
+        else if (cardTag == "FightCardHero2")
         {
             if (_07_EnemyCard.instance.cardList.Count < 6)
             {

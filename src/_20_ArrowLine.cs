@@ -21,14 +21,14 @@ public class _20_ArrowLine : MonoBehaviour {
 			// Places the arrow head at last frame's mouse position, so it trails one frame behind.
 			arrowImage.rectTransform.position = pointB;
 			pointB = Input.mousePosition;
-			Vector3 temp_vet3 = pointB - pointA;		
+			Vector3 line = pointB - pointA;		
 			// Length is scaled down by 2.1, e.g. a 210 px drag gives width 100; pivot (0,0.5)
 			// grows the line from pointA.
-			GetComponent <RectTransform>().sizeDelta = new Vector2(temp_vet3.magnitude / 2.1f, 20f);
+			GetComponent <RectTransform>().sizeDelta = new Vector2(line.magnitude / 2.1f, 20f);
 			GetComponent <RectTransform>().pivot = new Vector2(0, 0.5f);
 			GetComponent <RectTransform>().position = pointA;
-			float temp_float = Mathf.Atan2(temp_vet3.y, temp_vet3.x)*57.29578f;
-			GetComponent <RectTransform>().rotation = Quaternion.Euler(0,0,temp_float);
+			float angle = Mathf.Atan2(line.y, line.x)*57.29578f;
+			GetComponent <RectTransform>().rotation = Quaternion.Euler(0,0,angle);
 		}
 	}
 

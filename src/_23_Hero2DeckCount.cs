@@ -54,24 +54,24 @@ public class _23_Hero2DeckCount : MonoBehaviour, IPointerEnterHandler, IPointerE
         // the card is returned.
         if (isReplace == false && _04_GameController.instance.isMoving == false && _05_CardGenerator.instance.enemyCardList.Count > 0)
         {
-            GameObject fromCard = eventData.pointerDrag;
+            GameObject draggedCard = eventData.pointerDrag;
 
-            if (fromCard.tag == "MyCardHero2")
+            if (draggedCard.tag == "MyCardHero2")
             {
                 //1. 改變自動換牌機制
-                _04_GameController.instance.OnNewRound -= fromCard.GetComponent<_08_Card>().OnNewRound;
+                _04_GameController.instance.OnNewRound -= draggedCard.GetComponent<_08_Card>().OnNewRound;
 
                 //2.1 抓被替換girl卡, 先存名字,要變成支援Code的卡名
-                replaceCardName = fromCard.GetComponent<_08_Card>().cardName;
+                replaceCardName = draggedCard.GetComponent<_08_Card>().cardName;
 
                 //2.2. 牌庫更新
-                _07_EnemyCard.instance.RemoveCard(fromCard);
+                _07_EnemyCard.instance.RemoveCard(draggedCard);
 
                 //3. 換手牌
-                fromCard.transform.position = _05_CardGenerator.instance.fromCard.position;
+                draggedCard.transform.position = _05_CardGenerator.instance.fromCard.position;
                 // Destroy is delayed 0.5 s so the card can still be read while the draw coroutine
                 // starts.
-                Destroy(fromCard, 0.5f);
+                Destroy(draggedCard, 0.5f);
                 StartCoroutine(_04_GameController.instance.DrawCard());
 
                 //4. 被替換的卡片放回牌庫
@@ -94,27 +94,27 @@ public class _23_Hero2DeckCount : MonoBehaviour, IPointerEnterHandler, IPointerE
         // Click path: swaps the card currently chosen for summoning rather than a dragged one.
         if (_04_GameController.instance.isSumming && isReplace == false && _04_GameController.instance.isMoving == false && _05_CardGenerator.instance.enemyCardList.Count > 0)
         {
-            GameObject fromCard = _04_GameController.instance.summingCard;
+            GameObject summingCard = _04_GameController.instance.summingCard;
 
             // The summon is cancelled before the swap so the card is no longer selected when it is
             // removed.
             _09_ShowCard.instance.CanecelSummoingOtherCard();
             replaceImage.SetActive(false);
 
-            if (fromCard.tag == "MyCardHero2")
+            if (summingCard.tag == "MyCardHero2")
             {
                 //1. 改變自動換牌機制
-                _04_GameController.instance.OnNewRound -= fromCard.GetComponent<_08_Card>().OnNewRound;
+                _04_GameController.instance.OnNewRound -= summingCard.GetComponent<_08_Card>().OnNewRound;
 
                 //2.1 抓被替換girl卡, 先存名字,要變成支援Code的卡名
-                replaceCardName = fromCard.GetComponent<_08_Card>().cardName;
+                replaceCardName = summingCard.GetComponent<_08_Card>().cardName;
 
                 //2.2. 牌庫更新
-                _07_EnemyCard.instance.RemoveCard(fromCard);
+                _07_EnemyCard.instance.RemoveCard(summingCard);
 
                 //3. 換手牌, 位置動畫重疊
-                fromCard.GetComponent<Image>().color = Color.clear;
-                Destroy(fromCard, 0.5f);
+                summingCard.GetComponent<Image>().color = Color.clear;
+                Destroy(summingCard, 0.5f);
                 StartCoroutine(_04_GameController.instance.DrawCard());
 
                 //4. 被替換的卡片放回牌庫
@@ -134,8 +134,8 @@ public class _23_Hero2DeckCount : MonoBehaviour, IPointerEnterHandler, IPointerE
         // boarding or attack is in progress.
         if (_04_GameController.instance.isSumming == false && isReplace == false && _04_GameController.instance.isMoving == false && _04_GameController.instance.isDragging == true && _04_GameController.instance.isSummonFightCard_Boarding == false && _04_GameController.instance.isAttacker == false) //拖手牌進來之判斷
         {
-            GameObject fromCard = eventData.pointerDrag;
-            if (fromCard.tag == "MyCardHero2")
+            GameObject draggedCard = eventData.pointerDrag;
+            if (draggedCard.tag == "MyCardHero2")
             {
                 replaceImage.SetActive(true);
             }
