@@ -182,8 +182,8 @@ public class _24_StartingHands : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads characters 2..3 as a one-based number and returns it zero-based: "S010-01" gives "01",
-    /// so 0; "10" gives 9; "20" gives 19; other leading digits give -1.
+    /// Reads characters 2..3 as a one-based number and returns it zero-based: "A002-..." gives "02",
+    /// so 1; "10" gives 9; "20" gives 19; other leading digits give -1.
     /// </summary>
     public int GetCardIndex(string cardName)        //給OnClickConfirmButton(), 解析卡手牌數字部分, 給出index回cardSprite[]找回Spell卡片
     {

@@ -39,7 +39,7 @@ public class _25_StartingHandsCardSlot : MonoBehaviour, IPointerEnterHandler, IP
 
     /// <summary>
     /// Same parse as _24_StartingHands.GetCardIndex but not reduced by one: "01" gives 1, "10"
-    /// gives 10, "20" gives 19+1.
+    /// gives 10, "20" gives 20.
     /// </summary>
     public int GetCardIndex()           //取得cardsprite的index值
     {
