@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 12: the abilities cards use when summoned, when fighting and when dying.</summary>
+/// <summary>The abilities cards use when summoned, when fighting and when dying.</summary>
 public class AbilityTests : PlayTest
 {
     static _11_FightCube Cube(int cell) { return _15_FightCubeController.instance.fightCubes[cell].GetComponent<_11_FightCube>(); }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 10, 11, 12, 14 and 18: moving, attacking, abilities, the spell card and game over.</summary>
+/// <summary>Moving, attacking (stealth and taunt included), the spell card and game over.</summary>
 public class FightTests : PlayTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1–4: the logo, the main menu's start, rules and quit, and the way back from the game.</summary>
+/// <summary>The logo and the main menu's start, rules and quit.</summary>
 public class MenuTests : PlayTest
 {
     [Fact]

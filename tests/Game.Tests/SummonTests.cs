@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 7, 8, 9 and 13: summoning by drag and by click, outposts and crystal items.</summary>
+/// <summary>Summoning by drag and by click, outposts and crystal items.</summary>
 public class SummonTests : PlayTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5, 6, 15, 16, 17 and the settings window's way back to the main menu.</summary>
+/// <summary>Opening hands, turns, crystals, the deck swap, notes, and the settings window with its way back to the main menu.</summary>
 public class TurnTests : PlayTest
 {
     static string Sprite(string path) { return Player.Find(path).GetComponent<Image>().sprite.name; }
