@@ -23,7 +23,7 @@ public class AbilityTests : PlayTest
         Assert.Equal(3, near.health);
         Assert.Equal(0, nearer.health);
         Assert.Equal(3, own.health);
-        Assert.Equal(25, CardOn(35).health);
+        Assert.Equal(25, CardOn(_31_PlaySceneBuilder.hero2FightCube).health);
         Do("wait 2.5");
         Assert.True(nearer == null);
         NoExceptions();
@@ -69,7 +69,7 @@ public class AbilityTests : PlayTest
         Do("drag MyCard/Card(Clone)[0] " + Cell(30), "wait 0.5");
         Assert.True(_04_GameController.instance.isAimming);
         Assert.Equal("指定一個目標。", TextAt("GameInformation/Text"));
-        Do("click " + PathOf(CardOn(35)));
+        Do("click " + PathOf(CardOn(_31_PlaySceneBuilder.hero2FightCube)));
         Assert.Equal("不是有效的目標。", TextAt("GameInformation/Text"));
         Do("wait 2.6");
         Assert.Equal("指定一個目標。", TextAt("GameInformation/Text"));

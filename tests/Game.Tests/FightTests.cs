@@ -125,7 +125,7 @@ public class FightTests : PlayTest
     public void Hero2sDeathIsVictoryAndContinueOpensMainMenu()
     {
         FrontLine(Card(11), Card(21));
-        _08_Card hero2 = CardOn(35);
+        _08_Card hero2 = CardOn(_31_PlaySceneBuilder.hero2FightCube);
         hero2.health = 3;
         Do("drag B000-02 " + PathOf(hero2), "wait 3.5");
         Assert.True(Find("GameController/Victory").activeSelf);
@@ -146,9 +146,9 @@ public class FightTests : PlayTest
         StartGame(new[] { Card(2), Card(11), Card(5), Card(5) }, new[] { Card(2), Card(21), Card(16), Card(5) }, Card(5), Card(5));
         Hero1Front();
         Hero2Front();
-        CardOn(27).health = 2;
+        CardOn(_31_PlaySceneBuilder.hero1FightCube).health = 2;
         Crystals(10, 10);
-        Do("drag EnemyCard/Card(Clone)[0] " + Cell(33), "wait 0.5", "click " + PathOf(CardOn(27)), "wait 3.5");
+        Do("drag EnemyCard/Card(Clone)[0] " + Cell(33), "wait 0.5", "click " + PathOf(CardOn(_31_PlaySceneBuilder.hero1FightCube)), "wait 3.5");
         Assert.True(Find("GameController/Defeat").activeSelf);
         Assert.False(Find("GameController/Victory").activeSelf);
         Assert.Equal("defeat_Sound", Find("GameSound").GetComponent<AudioSource>().clip.name);

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>Opening hands, turns, crystals, the deck swap, notes, and the settings window with its way back to the main menu.</summary>
 public class TurnTests : PlayTest
 {
-    static string Sprite(string path) { return Player.Find(path).GetComponent<Image>().sprite.name; }
+    static string SpriteName(string path) { return Player.Find(path).GetComponent<Image>().sprite.name; }
 
     [Fact]
     public void OpeningHandsPreviewRedrawAndDeal()
@@ -15,7 +15,7 @@ public class TurnTests : PlayTest
         Do("wait 0.5");
         Assert.Equal("36/40", TextAt("Hero1DeckCount/Count"));
         Assert.Equal("36/40", TextAt("Hero2DeckCount/Count"));
-        string first = Sprite("StartingHands/Hero1Slot[0]/CardImage");
+        string first = SpriteName("StartingHands/Hero1Slot[0]/CardImage");
         Assert.Equal(first.Substring(5, 2).TrimStart('0'), TextAt("StartingHands/Hero1Slot[0]/Crystal"));
 
         Do("enter StartingHands/Hero1Slot[0]");
@@ -23,7 +23,7 @@ public class TurnTests : PlayTest
         Do("exit StartingHands/Hero1Slot[0]");
         Assert.Equal("", Do("show ShowCard"));
 
-        string kept = Sprite("StartingHands/Hero1Slot[0]/CardImage");
+        string kept = SpriteName("StartingHands/Hero1Slot[0]/CardImage");
         Do("click StartingHands/Hero1Slot[1]", "click StartingHands/ConfirmButton", "wait 0.5");
         Assert.False(Find("StartingHands/Hero1Slot[1]/CardImage").activeSelf);
         Do("wait 1");
@@ -31,8 +31,8 @@ public class TurnTests : PlayTest
         Assert.Equal("36/40", TextAt("Hero1DeckCount/Count"));
 
         Do("wait 5.2");
-        Assert.Equal("YourTurn", Sprite("TurnShow"));
-        Assert.Equal(kept, Sprite("MyCard/Card(Clone)[0]"));
+        Assert.Equal("YourTurn", SpriteName("TurnShow"));
+        Assert.Equal(kept, SpriteName("MyCard/Card(Clone)[0]"));
         Assert.Equal(4, _06_MyCard.instance.cardList.Count);
         Assert.All(_07_EnemyCard.instance.cardList, c => Assert.Equal("CardBack", c.GetComponent<Image>().sprite.name));
         Do("wait 2");
@@ -52,13 +52,13 @@ public class TurnTests : PlayTest
         Assert.Equal("敵人回合", TextAt("EndTurnButton/Text"));
         Assert.False(Find("EndTurnButton").GetComponent<Button>().interactable);
         Assert.Equal("hero2", _04_GameController.instance.currentHeroName);
-        Assert.Equal("EnemyTurn", Sprite("TurnShow"));
+        Assert.Equal("EnemyTurn", SpriteName("TurnShow"));
         Do("click EndTurnButton");
         Assert.Equal("hero2", _04_GameController.instance.currentHeroName);
         Do("wait 2.2");
         Assert.Equal(5, _07_EnemyCard.instance.cardList.Count);
         Assert.All(_06_MyCard.instance.cardList, c => Assert.Equal("CardBack", c.GetComponent<Image>().sprite.name));
-        Assert.Equal(Card(8), Sprite("EnemyCard/Card(Clone)[2]"));
+        Assert.Equal(Card(8), SpriteName("EnemyCard/Card(Clone)[2]"));
         Assert.Equal("", TextAt("MyCard/CrystalSlot[0]/Text"));
         Assert.Equal("3", TextAt("EnemyCard/CrystalSlot[2]/Text"));
         Assert.Equal("2/2", TextAt("Hero2Crystal"));
@@ -69,7 +69,7 @@ public class TurnTests : PlayTest
         Assert.Equal("結束回合", TextAt("EndTurnButton/Text"));
         Assert.Equal("hero1", _04_GameController.instance.currentHeroName);
         Assert.Equal("3/3", TextAt("Hero1Crystal"));
-        Assert.Equal(Card(2), Sprite("MyCard/Card(Clone)[0]"));
+        Assert.Equal(Card(2), SpriteName("MyCard/Card(Clone)[0]"));
         NoExceptions();
     }
 
